@@ -79,12 +79,12 @@ public class CarSelectionGUI : MonoBehaviour {
 
 		rects[8]=new Rect(Screen.width*0.89f,Screen.width*0.2f/14, Screen.width*0.074f,Screen.width*0.08f);
 
-		// Anything but "True", including a missing key, mutes the source.
-		if (PlayerPrefs.GetString ("MusicOn") == "True")
+		// The menu's settings: 0, also the default, is on; anything else mutes the source.
+		if (PlayerPrefs.GetInt ("musicStatus",0) == 0)
 						musicSource.mute = false;
 				else
 						musicSource.mute = true;
-		if (PlayerPrefs.GetString ("SoundOn") == "True")
+		if (PlayerPrefs.GetInt ("soundStatus",0) == 0)
 						soundSource.mute = false;
 				else
 						soundSource.mute = true;

@@ -181,9 +181,6 @@ namespace UnityEngine {
 
 		public static int GetInt(string key, int defaultValue) => values.TryGetValue(key, out int value) ? value : defaultValue;
 
-		// Only ints are ever stored, so a string key is always missing and gives "".
-		public static string GetString(string key) => "";
-
 		public static void SetInt(string key, int value) {
 			values[key] = value;
 			File.WriteAllLines(file, values.Select(p => p.Key + "=" + p.Value));
