@@ -264,7 +264,7 @@ public class itweeManu : MonoBehaviour {
 		// The slide sound plays only while the sound setting is on, and music muting does not
 		// affect it.
 		if(PlayerPrefs.GetInt("soundStatus",0) == 0)
-			audio.PlayOneShot(slidSound);
+			AudioSource.PlayClipAtPoint(slidSound, Camera.main.transform.position);
 		
 		StartCoroutine(showFirstRow());
 		
@@ -282,7 +282,7 @@ public class itweeManu : MonoBehaviour {
 		// Blocks further taps until enableGUI runs again.
 		clicked = true;
 		if(PlayerPrefs.GetInt("soundStatus",0) == 0)
-			audio.PlayOneShot(slidSound);
+			AudioSource.PlayClipAtPoint(slidSound, Camera.main.transform.position);
 		
 		StartCoroutine(hideFirstRow());
 		
@@ -305,11 +305,13 @@ public class itweeManu : MonoBehaviour {
 		if(quitStatus){
 			GUI.DrawTexture(new Rect(Screen.width * 0.27f, Screen.height * 0.3f, Screen.width * 0.46f, Screen.height * 0.4f), quitTexture);
 			if(GUI.Button(new Rect(Screen.width * 0.34f, Screen.height * 0.53f, Screen.width * 0.1f, Screen.height * 0.1f), "", EmtyStyleButton)) {
-					audio.PlayOneShot(buttonSound);
+					if(PlayerPrefs.GetInt("soundStatus",0) == 0)
+						AudioSource.PlayClipAtPoint(buttonSound, Camera.main.transform.position);
 					Application.Quit();
 			}
 			if(GUI.Button(new Rect(Screen.width * 0.56f, Screen.height * 0.53f, Screen.width * 0.1f, Screen.height * 0.1f), "", EmtyStyleButton)) {
-				audio.PlayOneShot(buttonSound);
+				if(PlayerPrefs.GetInt("soundStatus",0) == 0)
+					AudioSource.PlayClipAtPoint(buttonSound, Camera.main.transform.position);
 				quitStatus = false;
 			}
 			

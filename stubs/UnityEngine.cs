@@ -147,6 +147,7 @@ namespace UnityEngine {
 		public static Camera mainCamera => main;
 		public Vector3 position;
 		public float orthographicSize = 5;
+		public Transform transform => new Transform { position = position };
 
 		float UnitsPerPixel => 2 * orthographicSize / Screen.height;
 
@@ -159,6 +160,10 @@ namespace UnityEngine {
 
 	public class AudioSource {
 		public bool mute;
+		/// <summary>Plays on a source of its own, which no other source's mute touches.</summary>
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) {
+			new AudioSource().PlayOneShot(clip);
+		}
 		public void PlayOneShot(AudioClip clip) {
 			if (!mute && !AudioListener.pause)
 				Engine.Log("sound played: " + clip.name);
