@@ -111,10 +111,10 @@ public class itweeManu : MonoBehaviour {
 			AboutY -= Time.deltaTime * 100;
 			// The texture is 2.4 screen widths tall. Once it has scrolled fully above the group it
 			// wraps back to the bottom, e.g. with width 500, once AboutY drops below -1200.
-			if( !(AboutY + Screen.width * 2.4f >= 0) )
+			if(AboutY + Screen.width * 2.4f < 0)
 				AboutY = Screen.height;
 			// Dragging down past the start position clamps back to the bottom edge.
-			if( !(AboutY <= Screen.height) )
+			if(AboutY > Screen.height)
 				AboutY = Screen.height;
 			
 			if(Input.touchCount > 0){
@@ -336,7 +336,7 @@ public class itweeManu : MonoBehaviour {
 			// Counts as a tap only when the start and end positions' distances from the screen
 			// origin differ by less than 8 pixels, e.g. 100 and 105 pass, 100 and 110 do not.
 			// Larger differences are treated as swipes and ignored.
-			if( !(touchStartPos.magnitude - touchEndPos.magnitude <= -8) && !(touchStartPos.magnitude - touchEndPos.magnitude >= 8) )
+			if(touchStartPos.magnitude - touchEndPos.magnitude > -8 && touchStartPos.magnitude - touchEndPos.magnitude < 8)
 				if(Input.GetTouch(0).phase == TouchPhase.Ended){
 						
 					ray = Camera.mainCamera.ScreenPointToRay (Input.GetTouch (0).position);
