@@ -40,7 +40,7 @@ public class itweeManu : MonoBehaviour {
 	private bool displayAboutStatus = false;
 	public bool displayHelpStatus = false;
 	private float AboutY;
-	private int i = 0;
+	private int helpPage = 0;
 	private int bubbleEffect = 0;
 	
 	private GUIStyle EmtyStyleButton = new GUIStyle();
@@ -52,7 +52,7 @@ public class itweeManu : MonoBehaviour {
 	public AudioClip slidSound;
 	
 	public void Awake() {
-		i = 0;
+		helpPage = 0;
 		// WaitForSeconds scales with timeScale, so the staggered row animations need it non-zero.
 		Time.timeScale = 1;
 	}
@@ -203,7 +203,7 @@ public class itweeManu : MonoBehaviour {
 	}
 	
 	public void DisplayHelp() {
-		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), helpTexture[i]);
+		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), helpTexture[helpPage]);
 		GUI.DrawTexture(new Rect(0, Screen.height - Screen.width * 0.12f, Screen.width * 0.15f, Screen.width * 0.056f), doneTexture);
 		if(GUI.Button(new Rect(0, Screen.height - Screen.width * 0.12f, Screen.width * 0.15f, Screen.width * 0.056f), "", EmtyStyleButton)) {
 			Debug.Log("press");
@@ -217,19 +217,19 @@ public class itweeManu : MonoBehaviour {
 		if(GUI.Button(new Rect(Screen.width * 0.03f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), "", EmtyStyleButton)) {
 			Debug.Log("press");
 			// Help pages wrap between 0 and 3, so helpTexture needs at least four entries.
-			if(i == 0) 
-				i = 3;
+			if(helpPage == 0) 
+				helpPage = 3;
 			else
-				i--;
+				helpPage--;
 		}
 			
 		GUI.DrawTexture(new Rect(Screen.width * 0.87f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), rightArrowTexture);
 		if(GUI.Button(new Rect(Screen.width * 0.87f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), "", EmtyStyleButton)) {
 			Debug.Log("press");
-			if(i == 3)
-				i= 0;
+			if(helpPage == 3)
+				helpPage= 0;
 			else
-				i++;
+				helpPage++;
 		}
 		
 		// The arrows pulse between 0 and about 3% of screen width, one pixel per OnGUI call, e.g.
