@@ -43,7 +43,7 @@ public class itweeManu : MonoBehaviour {
 	private int helpPage = 0;
 	private int bubbleEffect = 0;
 	
-	private GUIStyle EmtyStyleButton = new GUIStyle();
+	private GUIStyle EmptyStyleButton = new GUIStyle();
 	public GUIStyle tryStyleButton;
 	public bool quitStatus = false;
 	public bool clicked = false;
@@ -62,7 +62,7 @@ public class itweeManu : MonoBehaviour {
 		bubbleZoom = true;
 		bubbleEffect = 0;
 		clicked = false;
-		EmtyStyleButton = new GUIStyle();
+		EmptyStyleButton = new GUIStyle();
 		
 		
 		StartCoroutine(enableGUI());
@@ -194,7 +194,7 @@ public class itweeManu : MonoBehaviour {
 		GUI.EndGroup();
 		GUI.DrawTexture(new Rect(Screen.width * 0.9f, Screen.height * 0.1f - Screen.width * 0.1f / 2, Screen.width * 0.07f, Screen.width * 0.07f), closeAbout);
 		
-		if(GUI.Button(new Rect(Screen.width * 0.88f, Screen.height * 0.08f - Screen.width * 0.1f / 2, Screen.width * 0.077f, Screen.width * 0.077f), "", EmtyStyleButton)) {
+		if(GUI.Button(new Rect(Screen.width * 0.88f, Screen.height * 0.08f - Screen.width * 0.1f / 2, Screen.width * 0.077f, Screen.width * 0.077f), "", EmptyStyleButton)) {
 			AboutY = Screen.height;
 			displayAboutStatus = false;
 			StartCoroutine(enableGUI());
@@ -205,7 +205,7 @@ public class itweeManu : MonoBehaviour {
 	public void DisplayHelp() {
 		GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), helpTexture[helpPage]);
 		GUI.DrawTexture(new Rect(0, Screen.height - Screen.width * 0.12f, Screen.width * 0.15f, Screen.width * 0.056f), doneTexture);
-		if(GUI.Button(new Rect(0, Screen.height - Screen.width * 0.12f, Screen.width * 0.15f, Screen.width * 0.056f), "", EmtyStyleButton)) {
+		if(GUI.Button(new Rect(0, Screen.height - Screen.width * 0.12f, Screen.width * 0.15f, Screen.width * 0.056f), "", EmptyStyleButton)) {
 			Debug.Log("press");
 			displayHelpStatus = false;
 			StartCoroutine(enableGUI());
@@ -214,7 +214,7 @@ public class itweeManu : MonoBehaviour {
 		
 		// bubbleEffect / 2 is integer division, which keeps the grown arrow roughly centred.
 		GUI.DrawTexture(new Rect(Screen.width * 0.03f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), leftArrowTexture);
-		if(GUI.Button(new Rect(Screen.width * 0.03f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), "", EmtyStyleButton)) {
+		if(GUI.Button(new Rect(Screen.width * 0.03f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), "", EmptyStyleButton)) {
 			Debug.Log("press");
 			// Help pages wrap between 0 and 3, so helpTexture needs at least four entries.
 			if(helpPage == 0) 
@@ -224,7 +224,7 @@ public class itweeManu : MonoBehaviour {
 		}
 			
 		GUI.DrawTexture(new Rect(Screen.width * 0.87f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), rightArrowTexture);
-		if(GUI.Button(new Rect(Screen.width * 0.87f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), "", EmtyStyleButton)) {
+		if(GUI.Button(new Rect(Screen.width * 0.87f - bubbleEffect / 2, Screen.height * 0.5f - bubbleEffect / 2, Screen.width * 0.1f + bubbleEffect, Screen.width * 0.07f + bubbleEffect), "", EmptyStyleButton)) {
 			Debug.Log("press");
 			if(helpPage == 3)
 				helpPage= 0;
@@ -304,12 +304,12 @@ public class itweeManu : MonoBehaviour {
 		
 		if(quitStatus){
 			GUI.DrawTexture(new Rect(Screen.width * 0.27f, Screen.height * 0.3f, Screen.width * 0.46f, Screen.height * 0.4f), quitTexture);
-			if(GUI.Button(new Rect(Screen.width * 0.34f, Screen.height * 0.53f, Screen.width * 0.1f, Screen.height * 0.1f), "", EmtyStyleButton)) {
+			if(GUI.Button(new Rect(Screen.width * 0.34f, Screen.height * 0.53f, Screen.width * 0.1f, Screen.height * 0.1f), "", EmptyStyleButton)) {
 					if(PlayerPrefs.GetInt("soundStatus",0) == 0)
 						AudioSource.PlayClipAtPoint(buttonSound, Camera.main.transform.position);
 					Application.Quit();
 			}
-			if(GUI.Button(new Rect(Screen.width * 0.56f, Screen.height * 0.53f, Screen.width * 0.1f, Screen.height * 0.1f), "", EmtyStyleButton)) {
+			if(GUI.Button(new Rect(Screen.width * 0.56f, Screen.height * 0.53f, Screen.width * 0.1f, Screen.height * 0.1f), "", EmptyStyleButton)) {
 				if(PlayerPrefs.GetInt("soundStatus",0) == 0)
 					AudioSource.PlayClipAtPoint(buttonSound, Camera.main.transform.position);
 				quitStatus = false;
